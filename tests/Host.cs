@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Linq;
+using BepInEx;
+using TheFisher;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TheFisher.Tests
+{
+    /// <summary>
+    /// The host's part, done once for the whole run: the loader loads the plug-in, and the game wakes
+    /// its ZNetScene, then ObjectDB three times, the first time without FishRaw.
+    /// </summary>
+    internal static class Host
+    {
+        public static readonly GameObject PluginObject = new GameObject("BepInEx_Manager");
+        public static readonly TheFisherPlugin Plugin;
+        public static readonly string ConfigFile;
+        public static readonly string ConfigTextAfterLoad;
+        public static readonly ZNetScene Scene;
+        public static readonly ObjectDB DbWithoutFishRaw;
+        public static readonly ObjectDB Db;
+        public static readonly ObjectDB DbAgain;
+
+        static Host()
+        {
+            Paths.ConfigPath = Path.Combine(Path.GetTempPath(), "TheFisherTests-" + Guid.NewGuid().ToString("N"));
+            ConfigFile = Path.Combine(Paths.ConfigPath, "quaririx.TheFisher.cfg");
+            Plugin = PluginObject.AddComponent<TheFisherPlugin>();
+            StandInEngine.Frame();
+            ConfigTextAfterLoad = File.ReadAllText(ConfigFile);
+
+            var items = new[] { "FishRaw", "Wood", "Resin", "FineWood", "Crystal" }.Select(Item).ToList();
+            var stations = new[] { "piece_cauldron", "piece_preptable" }.Select(Station).ToList();
+            Scene = Wake<ZNetScene>(scene => scene.m_prefabs.AddRange(items.Concat(stations)));
+            DbWithoutFishRaw = Wake<ObjectDB>(db => db.m_items.AddRange(items.Skip(1)));
+            Db = Wake<ObjectDB>(db => db.m_items.AddRange(items));
+            DbAgain = Wake<ObjectDB>(db => db.m_items.AddRange(items));
+        }
+
+        /// <summary>Sets the component's fields while its object is inactive, then wakes it, as a scene loads.</summary>
+        public static T Wake<T>(Action<T> setUp) where T : Component, new()
+        {
+            var gameObject = new GameObject(typeof(T).Name);
+            gameObject.SetActive(false);
+            var component = gameObject.AddComponent<T>();
+            setUp(component);
+            gameObject.SetActive(true);
+            return component;
+        }
+
+        public static GameObject Item(string name)
+        {
+            var prefab = new GameObject(name);
+            prefab.AddComponent<ItemDrop>().m_itemData.m_dropPrefab = prefab;
+            return prefab;
+        }
+
+        private static GameObject Station(string name)
+        {
+            var prefab = new GameObject(name);
+            prefab.AddComponent<CraftingStation>();
+            return prefab;
+        }
+    }
+}
