@@ -67,3 +67,30 @@ namespace TheFisher.Tests
         }
     }
 }
+
+namespace TheFisher.Tests
+{
+    /// <summary>What is written on the console while an action runs.</summary>
+    internal static class Capture
+    {
+        private static StringWriter writer = new StringWriter();
+
+        public static string Text => writer.ToString();
+
+        public static string Console(Action action)
+        {
+            var original = System.Console.Out;
+            writer = new StringWriter();
+            System.Console.SetOut(writer);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                System.Console.SetOut(original);
+            }
+            return writer.ToString();
+        }
+    }
+}
