@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using TheFisher.Example;
 using UnityEngine;
 using Xunit;
 
@@ -7,41 +8,17 @@ namespace TheFisher.Tests
 {
     public class AquariumTests
     {
-        private static readonly Vector3 TankPosition = new Vector3(10f, 0f, 5f);
         private static readonly Vector3 BoxSize = new Vector3(4f, 2f, 2f);
 
-        /// <summary>
-        /// A tank as its prefab holds it: a ZNetView and AquariumManager on the root, a trigger box named
-        /// ColliderArea, food above the water, and fish objects named after fish items.
-        /// </summary>
+        /// <summary>The example's tank, loaded with the saved ZDO and past its first frame.</summary>
         private static (AquariumManager tank, GameObject food, Dictionary<string, GameObject> fish) Tank(ZDO saved, params string[] fishNames)
         {
             _ = Host.Plugin;
             ZNetView.m_initZDO = saved;
-            var root = new GameObject("TheFisherTank_v1");
-            root.transform.position = TankPosition;
-            root.SetActive(false);
-            root.AddComponent<ZNetView>();
-            var tank = root.AddComponent<AquariumManager>();
-            var area = Child(root, "ColliderArea").AddComponent<BoxCollider>();
-            area.isTrigger = true;
-            area.size = BoxSize;
-            tank.foodEffect = Child(root, "Food");
-            tank.foodEffect.transform.localPosition = new Vector3(0f, 1.5f, 0f);
-            var fish = fishNames.ToDictionary(name => name, name => Child(root, name));
-            foreach (var fishObject in fish.Values)
-                fishObject.AddComponent<AquariumFish>();
-            root.SetActive(true);
+            var tank = Program.Tank(fishNames);
             StandInEngine.Frame();
-            return (tank, tank.foodEffect, fish);
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent.transform);
-            child.transform.localPosition = Vector3.zero;
-            return child;
+            var fish = tank.GetComponentsInChildren<Transform>(true).Where(child => fishNames.Contains(child.name));
+            return (tank, tank.foodEffect, fish.ToDictionary(child => child.name, child => child.gameObject));
         }
 
         private static ZDO Saved(params string[] shownFish)
@@ -61,11 +38,8 @@ namespace TheFisher.Tests
             return item;
         }
 
-        private static bool InBox(Vector3 position)
-        {
-            var local = position - TankPosition;
-            return System.Math.Abs(local.x) <= BoxSize.x / 2 + 1e-3 && System.Math.Abs(local.y) <= BoxSize.y / 2 + 1e-3 && System.Math.Abs(local.z) <= BoxSize.z / 2 + 1e-3;
-        }
+        private static bool InBox(Vector3 position) =>
+            System.Math.Abs(position.x) <= BoxSize.x / 2 + 1e-3 && System.Math.Abs(position.y) <= BoxSize.y / 2 + 1e-3 && System.Math.Abs(position.z) <= BoxSize.z / 2 + 1e-3;
 
         [Fact]
         public void HoverShowsTheTankAndItsKeysInEnglish()
@@ -112,7 +86,7 @@ namespace TheFisher.Tests
             var (tank, food, fish) = Tank(Saved("TF1Clownfish", "TF1Bluetang"), "TF1Clownfish", "TF1Bluetang", "TF2Boba");
             var player = Player();
             StandInEngine.Run(2f);
-            var feedingPoint = TankPosition + new Vector3(0f, BoxSize.y / 2, 0f);
+            var feedingPoint = food.transform.position;
 
             Assert.False(tank.Interact(player, true, false));
             Assert.False(food.activeSelf);
@@ -161,7 +135,7 @@ namespace TheFisher.Tests
             Random.InitState(3);
             var (_, _, fish) = Tank(Saved("TF2Boba"), "TF2Boba");
             var boba = fish["TF2Boba"].transform;
-            boba.position = TankPosition + new Vector3(0f, 5f, 0f);
+            boba.position = new Vector3(0f, 5f, 0f);
             StandInEngine.Run(0.12f);
             Assert.True(InBox(boba.position));
 

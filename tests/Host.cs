@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using BepInEx;
 using TheFisher;
+using static TheFisher.Example.Program;
 using UnityEngine;
 using Xunit;
 
@@ -39,31 +40,6 @@ namespace TheFisher.Tests
             DbWithoutFishRaw = Wake<ObjectDB>(db => db.m_items.AddRange(items.Skip(1)));
             Db = Wake<ObjectDB>(db => db.m_items.AddRange(items));
             DbAgain = Wake<ObjectDB>(db => db.m_items.AddRange(items));
-        }
-
-        /// <summary>Sets the component's fields while its object is inactive, then wakes it, as a scene loads.</summary>
-        public static T Wake<T>(Action<T> setUp) where T : Component, new()
-        {
-            var gameObject = new GameObject(typeof(T).Name);
-            gameObject.SetActive(false);
-            var component = gameObject.AddComponent<T>();
-            setUp(component);
-            gameObject.SetActive(true);
-            return component;
-        }
-
-        public static GameObject Item(string name)
-        {
-            var prefab = new GameObject(name);
-            prefab.AddComponent<ItemDrop>().m_itemData.m_dropPrefab = prefab;
-            return prefab;
-        }
-
-        private static GameObject Station(string name)
-        {
-            var prefab = new GameObject(name);
-            prefab.AddComponent<CraftingStation>();
-            return prefab;
         }
     }
 }
