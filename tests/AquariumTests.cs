@@ -10,12 +10,19 @@ namespace TheFisher.Tests
     {
         private static readonly Vector3 BoxSize = new Vector3(4f, 2f, 2f);
 
-        /// <summary>The example's tank, loaded with the saved ZDO and past its first frame.</summary>
+        private static AquariumManager lastTank;
+
+        /// <summary>
+        /// The example's tank, loaded with the saved ZDO and past its first frame. The tank before it
+        /// is destroyed, so that only this one's fish draw random numbers.
+        /// </summary>
         private static (AquariumManager tank, GameObject food, Dictionary<string, GameObject> fish) Tank(ZDO saved, params string[] fishNames)
         {
             _ = Host.Plugin;
+            if (lastTank != null)
+                StandInEngine.Destroy(lastTank.gameObject);
             ZNetView.m_initZDO = saved;
-            var tank = Program.Tank(fishNames);
+            var tank = lastTank = Program.Tank(fishNames);
             StandInEngine.Frame();
             var fish = tank.GetComponentsInChildren<Transform>(true).Where(child => fishNames.Contains(child.name));
             return (tank, tank.foodEffect, fish.ToDictionary(child => child.name, child => child.gameObject));
@@ -136,8 +143,11 @@ namespace TheFisher.Tests
             var (_, _, fish) = Tank(Saved("TF2Boba"), "TF2Boba");
             var boba = fish["TF2Boba"].transform;
             boba.position = new Vector3(0f, 5f, 0f);
-            StandInEngine.Run(0.12f);
+            StandInEngine.Run(0.06f);
+            Assert.Equal(new Vector3(0f, BoxSize.y / 2, 0f), boba.position);
+            StandInEngine.Run(0.06f);
             Assert.True(InBox(boba.position));
+            Assert.NotEqual(new Vector3(0f, BoxSize.y / 2, 0f), boba.position);
 
             float travelled = 0f, stillFor = 0f, longestStill = 0f;
             bool movedAfterIdling = false;

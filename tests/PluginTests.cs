@@ -14,8 +14,7 @@ namespace TheFisher.Tests
         [Fact]
         public void PluginLoadsAndRegistersItsThings()
         {
-            Assert.Contains("[General]", Host.ConfigTextAfterLoad);
-            Assert.Contains("Force Server Config = true", Host.ConfigTextAfterLoad);
+            Assert.Matches(@"(?s)^\[General\].*\nForce Server Config = true", Host.ConfigTextAfterLoad);
             Assert.NotEmpty(Upgrade.Run("thefisher_add"));
 
             Assert.Equal(45, Host.Db.m_items.Count(item => item.name.StartsWith("TF")));
@@ -68,6 +67,7 @@ namespace TheFisher.Tests
         [Fact]
         public void WorldUpgradeCommandsCoverEverySpot()
         {
+            _ = Host.Plugin;
             var spots = Location.registeredLocations.Select(spot => spot.Name).OrderBy(name => name);
             foreach (var (typed, started) in new[] { ("thefisher_add", "locations_add"), ("thefisher_remove", "locations_remove") })
             {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using System.Threading;
 using System.Threading.Tasks;
 using BepInEx.Configuration;
 using UnityEngine;
@@ -55,12 +54,11 @@ namespace BepInEx
     {
         private static ThreadingHelper instance;
         private readonly Queue<Action> queue = new Queue<Action>();
-        private int mainThreadId = Thread.CurrentThread.ManagedThreadId;
 
         public static ISynchronizeInvoke SynchronizingObject =>
             instance ??= new GameObject("BepInEx_ThreadingHelper").AddComponent<ThreadingHelper>();
 
-        public bool InvokeRequired => Thread.CurrentThread.ManagedThreadId != mainThreadId;
+        public bool InvokeRequired => !StandInEngine.OnMainThread;
 
         public IAsyncResult BeginInvoke(Delegate method, object[] args)
         {
@@ -77,7 +75,6 @@ namespace BepInEx
 
         private void Update()
         {
-            mainThreadId = Thread.CurrentThread.ManagedThreadId;
             while (true)
             {
                 Action next;

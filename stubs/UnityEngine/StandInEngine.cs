@@ -16,6 +16,12 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         private static double clock;
 
+        [ThreadStatic]
+        private static bool inFrame;
+
+        /// <summary>Whether this thread is running a frame: the engine's main thread, at work.</summary>
+        internal static bool OnMainThread => inFrame;
+
         /// <summary>Runs frames of deltaTime seconds until that many seconds have passed.</summary>
         public static void Run(float seconds, float deltaTime = 0.02f)
         {
@@ -31,6 +37,19 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             clock += deltaTime;
+            inFrame = true;
+            try
+            {
+                RunBehaviours();
+            }
+            finally
+            {
+                inFrame = false;
+            }
+        }
+
+        private static void RunBehaviours()
+        {
             var running = behaviours.ToList();
             foreach (var behaviour in running.Where(Runs).Where(behaviour => !behaviour.started))
             {
