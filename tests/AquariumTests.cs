@@ -166,6 +166,7 @@ namespace TheFisher.Tests
             Assert.True(movedAfterIdling);
 
             var lost = new GameObject("Shelf");
+            new GameObject("ColliderArea").AddComponent<BoxCollider>().transform.SetParent(lost.transform);
             var stray = new GameObject("TF1Lionfish");
             stray.transform.SetParent(lost.transform);
             var strayFish = stray.AddComponent<AquariumFish>();
