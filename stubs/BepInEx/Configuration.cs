@@ -13,12 +13,7 @@ namespace BepInEx.Configuration
         private readonly string path;
         private readonly List<ConfigEntryBase> entries = new List<ConfigEntryBase>();
 
-        public ConfigFile(string configPath, bool saveOnInit)
-        {
-            path = configPath;
-            if (saveOnInit)
-                Save();
-        }
+        public ConfigFile(string configPath) => path = configPath;
 
         public ConfigEntryBase this[string section, string key] =>
             entries.Find(entry => entry.Section == section && entry.Key == key);

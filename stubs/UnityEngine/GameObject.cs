@@ -131,8 +131,6 @@ namespace UnityEngine
             newParent?.children.Add(this);
             position = worldPosition;
             rotation = worldRotation;
-            if (gameObject.activeInHierarchy)
-                StandInEngine.WakeUp(gameObject);
         }
 
         public Vector3 TransformPoint(Vector3 point)
