@@ -12,8 +12,9 @@ using Xunit;
 namespace TheFisher.Tests
 {
     /// <summary>
-    /// The host's part, done once for the whole run: the loader loads the plug-in, and the game wakes
-    /// its ZNetScene, then ObjectDB three times, the first time without FishRaw.
+    /// The host's part, done once for the whole run: the loader loads the plug-in, the game wakes
+    /// ObjectDB at the main menu, before any ZNetScene, then its ZNetScene, then ObjectDB three times,
+    /// the first time without FishRaw.
     /// </summary>
     internal static class Host
     {
@@ -36,6 +37,7 @@ namespace TheFisher.Tests
 
             var items = new[] { "FishRaw", "Wood", "Resin", "FineWood", "Crystal" }.Select(Item).ToList();
             var stations = new[] { "piece_cauldron", "piece_preptable" }.Select(Station).ToList();
+            Wake<ObjectDB>(db => db.m_items.AddRange(items));
             Scene = Wake<ZNetScene>(scene => scene.m_prefabs.AddRange(items.Concat(stations)));
             DbWithoutFishRaw = Wake<ObjectDB>(db => db.m_items.AddRange(items.Skip(1)));
             Db = Wake<ObjectDB>(db => db.m_items.AddRange(items));

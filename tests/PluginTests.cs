@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -50,18 +51,21 @@ namespace TheFisher.Tests
         public void FishTurnIntoRawFishOnceFishRawExists()
         {
             Assert.Empty(Host.DbWithoutFishRaw.m_recipes);
-            Assert.Empty(Host.DbAgain.m_recipes);
 
             var recipes = Host.Db.m_recipes;
             Assert.All(recipes, recipe => Assert.Same(Host.Db.GetItemPrefab("FishRaw").GetComponent<ItemDrop>(), recipe.m_item));
             Assert.All(recipes, recipe => Assert.Equal(1, recipe.m_resources.Single().m_amount));
-            var made = recipes.Select(recipe => (recipe.m_resources.Single().m_resItem.name, recipe.m_craftingStation.name, recipe.m_amount)).ToList();
+            static List<(string, string, int)> Made(ObjectDB db) =>
+                db.m_recipes.Select(recipe => (recipe.m_resources.Single().m_resItem.name, recipe.m_craftingStation.name, recipe.m_amount)).ToList();
+            var made = Made(Host.Db);
             var fish = Host.Db.m_items.Select(item => item.name).Where(name => name.StartsWith("TF")).ToList();
             var expected = fish.Where(name => name.StartsWith("TF1")).Select(name => (name, "piece_cauldron", 1))
                 .Concat(fish.Where(name => name != "TFCrab").Select(name => (name, "piece_preptable", name[2] - '0')));
             Assert.Equal(expected.OrderBy(recipe => recipe), made.OrderBy(recipe => recipe));
             Assert.Contains(("TF3Starfishred", "piece_preptable", 3), made);
             Assert.Equal(13 + 44, made.Count);
+            // A world loaded again wakes a new ObjectDB, which gets the same recipes.
+            Assert.Equal(made, Made(Host.DbAgain));
         }
 
         [Fact]

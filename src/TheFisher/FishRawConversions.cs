@@ -4,13 +4,12 @@ using UnityEngine;
 namespace TheFisher
 {
     /// <summary>
-    /// Runs after every ObjectDB.Awake. The static flag means recipes are added only on the first
-    /// run that finds FishRaw.
+    /// Runs after every ObjectDB.Awake. Recipes are added once to each ObjectDB that has FishRaw.
     /// </summary>
     [HarmonyPatch(typeof(ObjectDB), "Awake")]
     public static class FishRawConversions
     {
-        private static bool _initialized = false;
+        private static ObjectDB _initializedDb = null;
 
         private const string CauldronPrefab = "piece_cauldron";
         private const string PrepTablePrefab = "piece_preptable";
@@ -22,12 +21,12 @@ namespace TheFisher
         private static void Postfix(ObjectDB __instance)
         {
             // ✅ Garantia contra múltiplas inicializaões
-            if (_initialized || __instance == null || __instance.GetItemPrefab("FishRaw") == null)
+            if (_initializedDb == __instance || __instance == null || __instance.GetItemPrefab("FishRaw") == null)
                 return;
 
-            // The flag is set before the stations are looked up, so a station missing now is not
-            // retried later.
-            _initialized = true;
+            // The flag names the ObjectDB that was set up, so a new one (a world loaded after the main
+            // menu, or loaded again) gets its own recipes.
+            _initializedDb = __instance;
 
             var fishRaw = __instance.GetItemPrefab("FishRaw");
             var cauldron = ZNetScene.instance?.GetPrefab(CauldronPrefab);
