@@ -165,7 +165,7 @@ public class AquariumManager : MonoBehaviour, Hoverable, Interactable
         }
 
         // Adiciona o peixe
-        m_nview.InvokeRPC("RPC_AddFish", objetoPeixe);
+        m_nview.InvokeRPC(ZNetView.Everybody, "RPC_AddFish", objetoPeixe);
 
         // Remove o item
         user.GetInventory().RemoveItem(item, 1);

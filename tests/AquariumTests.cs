@@ -84,6 +84,11 @@ namespace TheFisher.Tests
             Assert.False(bare.enabled);
             Assert.False(bare.Interact(player, false, false));
             Assert.False(bare.UseItem(player, clownfish));
+
+            // On a tank that another player owns, the fish shows here too.
+            var (othersTank, _, othersFish) = Tank(new ZDO { m_owner = 2L }, "TF1Clownfish");
+            Assert.True(othersTank.UseItem(player, clownfish));
+            Assert.True(othersFish["TF1Clownfish"].activeSelf);
         }
 
         [Fact]

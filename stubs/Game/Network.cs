@@ -1,5 +1,6 @@
-// Stand-in for the game's network objects: ZNetView, ZDO, ZDOMan and ZNetScene. One peer runs here,
-// so an RPC runs at once on the view it is sent to, and this peer owns every object.
+// Stand-in for the game's network objects: ZNetView, ZDO, ZDOMan and ZNetScene. One peer runs here:
+// an RPC sent to everybody or to this peer runs at once, one sent to another peer goes nowhere. This
+// peer owns every object but one whose saved ZDO names another owner.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,7 +12,7 @@ public class ZNetView : MonoBehaviour
     /// <summary>The saved ZDO that the next ZNetView to wake takes, as when the game loads a piece.</summary>
     public static ZDO m_initZDO;
 
-    private const long LocalPeerID = 1L;
+    public const long LocalPeerID = 1L;
 
     private readonly Dictionary<string, Action<long, object[]>> m_functions = new Dictionary<string, Action<long, object[]>>();
     private ZDO m_zdo;
@@ -28,24 +29,25 @@ public class ZNetView : MonoBehaviour
 
     public void InvokeRPC(long targetPeerID, string method, params object[] parameters)
     {
-        if (m_functions.TryGetValue(method, out var function))
+        if ((targetPeerID == Everybody || targetPeerID == LocalPeerID) && m_functions.TryGetValue(method, out var function))
             function(LocalPeerID, parameters);
     }
 
-    /// <summary>Sent to the owner, which is this peer.</summary>
-    public void InvokeRPC(string method, params object[] parameters) => InvokeRPC(LocalPeerID, method, parameters);
+    /// <summary>Sent to the owner.</summary>
+    public void InvokeRPC(string method, params object[] parameters) => InvokeRPC(m_zdo.m_owner, method, parameters);
 
     public ZDO GetZDO() => m_zdo;
 
     public bool IsValid() => m_zdo != null;
 
-    public bool IsOwner() => IsValid();
+    public bool IsOwner() => IsValid() && m_zdo.m_owner == LocalPeerID;
 }
 
 /// <summary>An object's saved data.</summary>
 public class ZDO
 {
     public int m_prefab;
+    public long m_owner = ZNetView.LocalPeerID;
     private readonly Dictionary<string, bool> m_bools = new Dictionary<string, bool>();
 
     public bool GetBool(string name, bool defaultValue) => m_bools.TryGetValue(name, out var value) ? value : defaultValue;
