@@ -851,10 +851,9 @@ namespace TheFisher
       Aquario.Name.English("Aquarium");
       Aquario.Description.English("A beautiful aquarium for you to decorate your living room");
 
-      // The second English() call overrides the first, so the name and description shown are the
-      // Portuguese strings.
-      Aquario.Name.English("Aquário");
-      Aquario.Description.English("Um belo aquário para você decorar a sua sala");
+      // The Portuguese name and description are registered for Brazilian Portuguese.
+      Aquario.Name.Portuguese_Brazilian("Aquário");
+      Aquario.Description.Portuguese_Brazilian("Um belo aquário para você decorar a sua sala");
       Aquario.Category.Set(ModName);
       Aquario.Crafting.Set(CraftingTable.Workbench);
       // The aquarium costs 40 FineWood, 10 Resin and 10 Crystal, and needs no fish.
@@ -1017,11 +1016,12 @@ namespace TheFisher
         CookingStation staticIron = __instance.GetPrefab("piece_cookingstation_iron").GetComponent<CookingStation>();
 
         // Every caught fish in carnes is added as a conversion on both the plain and the iron
-        // cooking station, so each fish cooks into the same baked fish on either one. If
-        // ZNetScene.Awake runs more than once in a session, the same conversions are appended
-        // again, because nothing checks for entries that are already there.
+        // cooking station, so each fish cooks into the same baked fish on either one. A fish
+        // already converted by an earlier ZNetScene.Awake in the session is skipped, so the same
+        // conversions are not appended again.
         foreach (KeyValuePair<GameObject, GameObject> item in carnes)
         {
+          if (staticNormal.m_conversion.Exists(c => c.m_from != null && c.m_from.name == item.Key.name)) continue;
           // The prefabs are looked up again by name in the live scene rather than taken straight
           // from the dictionary, so the conversion points at the ItemDrop the scene actually
           // holds. If a name is missing, GetPrefab returns null and GetComponent throws, which
