@@ -1,6 +1,6 @@
-// Stand-in for the game's network objects: ZNetView, ZDO, ZDOMan and ZNetScene. One peer runs here:
-// an RPC sent to everybody or to this peer runs at once, one sent to another peer goes nowhere. This
-// peer owns every object but one whose saved ZDO names another owner.
+// Stand-in for the game's network objects: ZNetView, ZDO, ZDOMan and ZNetScene. One peer runs here,
+// so an RPC runs at once on the view it is sent to. This peer owns every object but one whose saved
+// ZDO names another owner.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -29,12 +29,9 @@ public class ZNetView : MonoBehaviour
 
     public void InvokeRPC(long targetPeerID, string method, params object[] parameters)
     {
-        if ((targetPeerID == Everybody || targetPeerID == LocalPeerID) && m_functions.TryGetValue(method, out var function))
+        if (m_functions.TryGetValue(method, out var function))
             function(LocalPeerID, parameters);
     }
-
-    /// <summary>Sent to the owner.</summary>
-    public void InvokeRPC(string method, params object[] parameters) => InvokeRPC(m_zdo.m_owner, method, parameters);
 
     public ZDO GetZDO() => m_zdo;
 
