@@ -7,7 +7,6 @@ using UnityEngine;
 [System.Reflection.Obfuscation(Exclude = true, ApplyToMembers = true)]
 public class AquariumFish : MonoBehaviour
 {
-    // ✅ Definir enum primeiro
     private enum FishState { Swimming, Decelerating, Idle, GoingToFeed, Feeding }
     private FishState currentState = FishState.Swimming;
 
@@ -35,7 +34,7 @@ public class AquariumFish : MonoBehaviour
 
     // ======== Comer ========
     public bool debugLogs = false;                 // ative para ver logs
-    private bool isFeeding = false;     // ✅ Indica se o peixe está comendo
+    private bool isFeeding = false;     // Indica se o peixe está comendo
     private Vector3 feedingCenter;      // PONTO de comida (w)
     private const float feedingDuration = 10f;
     private float feedingTimer = 0f;
@@ -84,8 +83,7 @@ public class AquariumFish : MonoBehaviour
     {
         // If swimArea is not a BoxCollider, the cast gives null and every random point is the
         // current position, so the fish never picks a real destination.
-        Vector3 starting = GetRandomPositionInsideCollider(swimArea as BoxCollider);
-        transform.position = starting;
+        transform.position = GetRandomPositionInsideCollider(swimArea as BoxCollider);
         currentSpeed = swimSpeed;
         StartSwimming();
     }
@@ -176,8 +174,7 @@ public class AquariumFish : MonoBehaviour
         Vector3 closest = swimArea.ClosestPoint(nextPosition);
         if (closest != nextPosition)
         {
-            Vector3 newDestination = GetRandomPositionInsideCollider(swimArea as BoxCollider);
-            destination = newDestination;
+            destination = GetRandomPositionInsideCollider(swimArea as BoxCollider);
         }
 
         Vector3 dirToDestination = (destination - transform.position).normalized;
@@ -257,13 +254,12 @@ public class AquariumFish : MonoBehaviour
         // reach it. This overrides any current state, including an ongoing Feeding.
         if (swimArea != null)
         {
-            Vector3 closest = swimArea.ClosestPoint(target);
-            target = closest;
+            target = swimArea.ClosestPoint(target);
         }
 
         feedingCenter = target;
         currentState = FishState.GoingToFeed;
-        isFeeding = true;                 // ✅ Ativa o éfeito de comer
+        isFeeding = true;                 // Ativa o efeito de comer
         currentSpeed = swimSpeed;         // garante velocidade boa
         if (debugLogs) Debug.Log($"[Fish:{name}] indo comer em {feedingCenter}");
     }
@@ -315,7 +311,7 @@ public class AquariumFish : MonoBehaviour
 
         if (feedingTimer <= 0f)
         {
-            isFeeding = false;            // ✅ Desativa o efeito de comer
+            isFeeding = false;            // Desativa o efeito de comer
             currentState = FishState.Swimming;
             SetNewDestination();          // volta a vagar normalmente
         }
