@@ -79,7 +79,6 @@ public class AquariumManager : MonoBehaviour, Hoverable, Interactable
                 if (mapeamento.objetoDoPeixe == null || string.IsNullOrEmpty(mapeamento.nomeDoItem))
                     continue;
 
-                string nomeLimpo = LimparNomeDoItem(mapeamento.nomeDoItem);
                 // Manual mappings are added before auto-detected ones, and the first key wins, so
                 // manual entries take precedence on duplicate names.
                 string nomeObjeto = mapeamento.objetoDoPeixe.name.Replace("(Clone)", "").Trim();
@@ -204,8 +203,6 @@ public class AquariumManager : MonoBehaviour, Hoverable, Interactable
             Invoke(nameof(DesativarEfeito), 15f); // esconde depois de 15 segundos
         }
 
-        int peixesQueForam = 0;
-
         foreach (var kvp in peixesNoAquario)
         {
             var objetoPeixe = kvp.Value;
@@ -235,7 +232,6 @@ public class AquariumManager : MonoBehaviour, Hoverable, Interactable
                 if (foodEffect != null)
                 {
                     fish.MoveToTarget(foodEffect.transform.position);
-                    peixesQueForam++;
                 }
             }
         }
