@@ -20,7 +20,7 @@ namespace TheFisher
 
         private static void Postfix(ObjectDB __instance)
         {
-            // ✅ Garantia contra múltiplas inicializaões
+            // Garantia contra múltiplas inicializações
             if (_initializedDb == __instance || __instance == null || __instance.GetItemPrefab("FishRaw") == null)
                 return;
 
@@ -37,7 +37,7 @@ namespace TheFisher
                 return;
             }
 
-            // Adiciona receitas conforme estaões disponíveis
+            // Adiciona receitas conforme estações disponíveis
             if (cauldron != null) AddCauldronRecipes(__instance, fishRaw, cauldron);
             if (prepTable != null) AddPrepTableRecipes(__instance, fishRaw, prepTable);
 
@@ -52,14 +52,12 @@ namespace TheFisher
                 return;
             }
 
-            int count = 0;
             foreach (var prefab in db.m_items)
             {
                 // The cauldron converts only TF1 items, one FishRaw each.
                 if (prefab == null || !prefab.name.StartsWith("TF1")) continue;
 
                 AddFishRecipe(db, prefab, fishRaw, cauldronStation, TF1_Amount);
-                count++;
             }
         }
 
@@ -68,7 +66,6 @@ namespace TheFisher
             var prepStation = prepTablePrefab.GetComponent<CraftingStation>();
             if (prepStation == null) return;
 
-            int count = 0;
             foreach (var prefab in db.m_items)
             {
                 if (prefab == null) continue;
@@ -83,7 +80,6 @@ namespace TheFisher
                 else continue;
 
                 AddFishRecipe(db, prefab, fishRaw, prepStation, amount);
-                count++;
             }
         }
 
