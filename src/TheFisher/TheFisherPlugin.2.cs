@@ -952,7 +952,7 @@ namespace TheFisher
     /// are skipped. It requires ZDOMan.instance to exist, so it can only be called once a world is
     /// running.
     /// </summary>
-    private static int GetZDO(int prefabHash) {
+    private static int CountZDOs(int prefabHash) {
       int count = 0;
       foreach (List<ZDO> l in ZDOMan.instance.m_objectsBySector)
       {
@@ -975,7 +975,7 @@ namespace TheFisher
     }
     
     /// <summary>
-    /// Does the same scan as GetZDO and returns the same count for the same hash.
+    /// Does the same scan as CountZDOs and returns the same count for the same hash.
     /// </summary>
     private static int GetPrefabCount(int prefabHash)
     {

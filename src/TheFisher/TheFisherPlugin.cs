@@ -663,7 +663,7 @@ namespace TheFisher
         /// list. Null sector entries are skipped. Returns 0 when nothing matches. Cost grows with
         /// the total number of objects in the world, so each call is a full pass.
         /// </summary>
-        private static int GetZDO(int prefabHash)
+        private static int CountZDOs(int prefabHash)
         {
             int zdoCount = 0;
             foreach (List<ZDO> zdoList in ZDOMan.instance.m_objectsBySector)
@@ -684,7 +684,7 @@ namespace TheFisher
             return zdoCount;
         }
         /// <summary>
-        /// Counts the same way as GetZDO: one full pass over every per-sector object list, giving 0
+        /// Counts the same way as CountZDOs: one full pass over every per-sector object list, giving 0
         /// when no object has this prefab hash.
         /// </summary>
         private static int GetPrefabCount(int prefabHash)
